@@ -1656,11 +1656,6 @@ namespace Belriro.Common.Managers.Splash
             nav.mode = Navigation.Mode.None;
             unityBtn.navigation = nav;
 
-            unityBtn.onClick.AddListener(() =>
-            {
-                onClick?.Invoke();
-            });
-
             // Active Text (Left Bracket + Icon + Label + Right Bracket)
             if (iconSprite != null)
             {
