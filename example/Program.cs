@@ -1,7 +1,7 @@
 /*
  * The host's part: BepInEx loads the plug-in, then the game starts (an EventSystem, a TMP font, FejdStartup with
- * its main menu) and runs frames. Commands come from standard input, one a line; frames run after each, and the
- * run ends at the end of the input. Config and PlayerPrefs files go to the current folder.
+ * its main menu) and runs frames. Commands come from standard input, one a line; a tenth of a second of frames
+ * runs after each, and the run ends at the end of the input. Config and PlayerPrefs files go to the current folder.
  */
 using System;
 using System.Linq;
@@ -53,7 +53,7 @@ namespace ExampleMod
                     case "": case "#": continue;
                     default: System.Console.WriteLine($"unknown command: {parts[0]}"); continue;
                 }
-                RunFrames(1);
+                RunFrames(3);
             }
             // Lets the last requests finish.
             RunFrames(30);

@@ -17,6 +17,12 @@ namespace ShieldMeBruh
 {
     internal static class Patches
     {
+        public static Exception Thrown(Exception ex)
+        {
+            try { throw ex; }
+            catch (Exception caught) { return caught; }
+        }
+
         public static void Block()
         {
             try { throw new InvalidOperationException("shield broke"); }
@@ -157,6 +163,21 @@ namespace Belriro.Common.Tests
             TelemetryManager.IsErrorReportingEnabled = false;
             LogError("ArgumentException: late", "ShieldMeBruh.Patches.Late ()");
             Assert.Equal(2, Posted(host).Count);
+        }
+
+        [Fact]
+        public void UnhandledExceptionsFromTheModAreReportedButKnownQuirksAreNot()
+        {
+            using var host = new TestHost();
+            TelemetryManager.Register("Shield Me Bruh", "1.0.0", ModId);
+            var handler = typeof(TelemetryManager).GetMethod("OnUnhandledAppDomainException", BindingFlags.Static | BindingFlags.NonPublic)!;
+
+            handler.Invoke(null, new object[] { this, new UnhandledExceptionEventArgs(ShieldMeBruh.Patches.Thrown(new NullReferenceException("Null method for Foo")), false) });
+            handler.Invoke(null, new object[] { this, new UnhandledExceptionEventArgs(ShieldMeBruh.Patches.Thrown(new ArgumentException("bad shield")), false) });
+
+            var posted = Assert.Single(Posted(host));
+            Assert.Equal("ArgumentException", posted.GetProperty("error_type").GetString());
+            Assert.StartsWith("ShieldMeBruh.Patches.Thrown", posted.GetProperty("error_location").GetString());
         }
 
         [Fact]
