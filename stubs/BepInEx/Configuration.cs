@@ -146,11 +146,8 @@ namespace BepInEx.Configuration
             Section = section;
             Key = key;
             Description = description;
-            DefaultValue = defaultValue;
             _value = defaultValue;
         }
-
-        public T DefaultValue { get; }
 
         public T Value
         {

@@ -28,7 +28,5 @@ namespace Jotunn.Entities
                 && _languages.TryGetValue(language, out Dictionary<string, string> tokens)
                 && tokens.TryGetValue(token, out translation);
         }
-
-        public IEnumerable<string> GetLanguages() => new List<string>(_languages.Keys);
     }
 }
