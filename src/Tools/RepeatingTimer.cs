@@ -38,10 +38,13 @@ internal class RepeatingTimer : IDisposable
         if (_isRunning)
             return;
 
-        // A due time of zero fires the first tick at once. Ticks run on thread-pool threads, not
+        // The timer is created halted and stored as running before a due time of zero fires the
+        // first tick, so a tick's Stop always finds it. Ticks run on thread-pool threads, not
         // Unity's main thread.
-        _timer = new Timer(_ => OnTick(), null, TimeSpan.Zero, _interval);
+        var timer = new Timer(_ => OnTick(), null, Timeout.InfiniteTimeSpan, _interval);
+        _timer = timer;
         _isRunning = true;
+        timer.Change(TimeSpan.Zero, _interval);
     }
 
     private void OnTick()
