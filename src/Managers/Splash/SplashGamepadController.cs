@@ -438,7 +438,7 @@ namespace Belriro.Common.Managers.Splash
                 _modal.TelemetryTooltip.ShowTooltip();
 
             RectTransform targetRt = target.transform as RectTransform;
-            if (targetRt != null && _modal.ModListScrollRect != null)
+            if (targetRt != null && _modal.ModListScrollRect != null && targetRt.IsChildOf(_modal.ModListScrollRect.content))
                 EnsureVisible(_modal.ModListScrollRect, targetRt);
 
             AttachFocusReticle(_focusReticle, target);

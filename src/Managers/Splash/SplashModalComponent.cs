@@ -99,6 +99,7 @@ namespace Belriro.Common.Managers.Splash
         private bool _isPrivacyOverlayVisible = false;
         private string _cachedPrivacyPolicyText;
         private Coroutine _privacyFetchCoroutine;
+        private UnityWebRequest _privacyRequest;
 
         // Creator Callout elements
         private GameObject _calloutBox;
@@ -1245,7 +1246,10 @@ namespace Belriro.Common.Managers.Splash
                     if (psi.EnvironmentVariables.ContainsKey("LD_LIBRARY_PATH")) psi.EnvironmentVariables["LD_LIBRARY_PATH"] = string.Empty;
                     if (psi.EnvironmentVariables.ContainsKey("LD_PRELOAD")) psi.EnvironmentVariables["LD_PRELOAD"] = string.Empty;
 
-                    if (Process.Start(psi) != null) return;
+                    using (Process shell = Process.Start(psi))
+                    {
+                        if (shell != null) return;
+                    }
                 }
                 catch (Exception sh_ex)
                 {
@@ -1265,7 +1269,7 @@ namespace Belriro.Common.Managers.Splash
 
             try
             {
-                Process.Start(new ProcessStartInfo() { FileName = url, UseShellExecute = true });
+                Process.Start(new ProcessStartInfo() { FileName = url, UseShellExecute = true })?.Dispose();
             }
             catch (Exception gen_ex)
             {
@@ -1331,6 +1335,7 @@ namespace Belriro.Common.Managers.Splash
             }
 
             if (_privacyFetchCoroutine != null) StopCoroutine(_privacyFetchCoroutine);
+            _privacyRequest?.Dispose(); // A stopped coroutine never leaves its using block
             _privacyFetchCoroutine = StartCoroutine(FetchPrivacyPolicyCoroutine());
 
             _gamepadController?.OnPrivacyOverlayToggled(true);
@@ -1389,7 +1394,7 @@ namespace Belriro.Common.Managers.Splash
             bool success = false;
             string downloaded = string.Empty;
 
-            using (UnityWebRequest req = UnityWebRequest.Get(url))
+            using (UnityWebRequest req = _privacyRequest = UnityWebRequest.Get(url))
             {
                 req.timeout = 5; // Fast 5s timeout
                 yield return req.SendWebRequest();
@@ -1563,6 +1568,7 @@ namespace Belriro.Common.Managers.Splash
         {
             try { GUIManager.BlockInput(false); } catch { }
             _gamepadController?.OnDestroy();
+            _privacyRequest?.Dispose();
         }
 
         // =================================================================
