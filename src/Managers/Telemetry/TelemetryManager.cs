@@ -485,16 +485,19 @@ namespace Belriro.Common.Managers.Telemetry
                     if (!matches && !string.IsNullOrEmpty(pluginId) && line.IndexOf(pluginId, StringComparison.OrdinalIgnoreCase) >= 0) matches = true;
                     if (!matches && !string.IsNullOrEmpty(modName) && line.IndexOf(modName, StringComparison.OrdinalIgnoreCase) >= 0) matches = true;
 
-                    // Fallback for the shared common library
+                    // Fallback for the shared common library; every registered mod carries it, so with
+                    // several of them the frame names none and the error goes to the library itself
                     if (!matches)
                     {
                         if (line.IndexOf("Belriro.Common", StringComparison.OrdinalIgnoreCase) >= 0 ||
                             line.IndexOf("Belriro.Valheim.Common", StringComparison.OrdinalIgnoreCase) >= 0)
                         {
                             matches = true;
-                            if (string.IsNullOrEmpty(modName))
+                            if (string.IsNullOrEmpty(modName) || registeredMods.Count > 1)
                             {
                                 modName = "Belriro.Common";
+                                version = "0.0.0";
+                                pluginId = string.Empty;
                             }
                         }
                     }
