@@ -69,8 +69,8 @@ internal static class DynamicPatches
                 return;
         }
 
-        // Any exception from Harmony or reflection ends Patch for this method without rethrowing.
-        // Owners already re-applied stay as they are.
+        // Any exception from Harmony or reflection is logged and ends Patch for this method without
+        // rethrowing. Owners already re-applied stay as they are.
         try
         {
             var harmonyInfo = Harmony.GetPatchInfo(target);
@@ -134,8 +134,9 @@ internal static class DynamicPatches
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            LogManager.Log?.Error($"DynamicPatches failed to re-apply patches on {target.DeclaringType?.Name}.{target.Name}: {ex.Message}");
         }
     }
 

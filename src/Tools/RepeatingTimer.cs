@@ -1,6 +1,7 @@
 /*
  * Runs an action on a System.Threading.Timer at a fixed interval until stopped or disposed. Start
- * and Stop check _isRunning, so repeated calls do nothing. An exception from the action is logged
+ * and Stop check _isRunning under one lock, so repeated calls do nothing and a tick's Stop on a
+ * pool thread cannot interleave with the main thread's. An exception from the action is logged
  * and stops the timer.
  */
 using System;
@@ -18,6 +19,7 @@ internal class RepeatingTimer : IDisposable
     private readonly TimeSpan _interval;
     private readonly Action _action;
     private bool _isRunning;
+    private readonly object _lock = new();
 
     /// <summary>
     /// Creates a repeating timer.
@@ -35,16 +37,19 @@ internal class RepeatingTimer : IDisposable
     /// </summary>
     public void Start()
     {
-        if (_isRunning)
-            return;
+        lock (_lock)
+        {
+            if (_isRunning)
+                return;
 
-        // The timer is created halted and stored as running before a due time of zero fires the
-        // first tick, so a tick's Stop always finds it. Ticks run on thread-pool threads, not
-        // Unity's main thread.
-        var timer = new Timer(_ => OnTick(), null, Timeout.InfiniteTimeSpan, _interval);
-        _timer = timer;
-        _isRunning = true;
-        timer.Change(TimeSpan.Zero, _interval);
+            // The timer is created halted and stored as running before a due time of zero fires the
+            // first tick, so a tick's Stop always finds it. Ticks run on thread-pool threads, not
+            // Unity's main thread.
+            var timer = new Timer(_ => OnTick(), null, Timeout.InfiniteTimeSpan, _interval);
+            _timer = timer;
+            _isRunning = true;
+            timer.Change(TimeSpan.Zero, _interval);
+        }
     }
 
     private void OnTick()
@@ -67,15 +72,18 @@ internal class RepeatingTimer : IDisposable
     /// </summary>
     public void Stop()
     {
-        if (!_isRunning)
-            return;
+        lock (_lock)
+        {
+            if (!_isRunning)
+                return;
 
-        // Setting both times to Infinite halts further scheduling before Dispose. A tick already
-        // running can still finish.
-        _timer?.Change(Timeout.Infinite, Timeout.Infinite);
-        _timer?.Dispose();
-        _timer = null;
-        _isRunning = false;
+            // Setting both times to Infinite halts further scheduling before Dispose. A tick already
+            // running can still finish.
+            _timer?.Change(Timeout.Infinite, Timeout.Infinite);
+            _timer?.Dispose();
+            _timer = null;
+            _isRunning = false;
+        }
     }
 
     /// <summary>
