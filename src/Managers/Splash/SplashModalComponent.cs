@@ -742,10 +742,10 @@ namespace Belriro.Common.Managers.Splash
                 if (actualCount == 0) actualCount = _entries.Count; // fallback
 
                 // --- ADAPTIVE LOCALIZATION PASS ---
-                string sysNodeText = SplashLocalization.GetText("HEADER_SYS_NODE", lang);
-                string modsLoadedText = SplashLocalization.GetText("HEADER_MODS_LOADED", lang);
-                string statusText = SplashLocalization.GetText("HEADER_STATUS", lang);
-                string onlineText = SplashLocalization.GetText("STATUS_ONLINE", lang);
+                string sysNodeText = SplashLocalization.GetText(SplashLocalization.HeaderSysNode, lang);
+                string modsLoadedText = SplashLocalization.GetText(SplashLocalization.HeaderModsLoaded, lang);
+                string statusText = SplashLocalization.GetText(SplashLocalization.HeaderStatus, lang);
+                string onlineText = SplashLocalization.GetText(SplashLocalization.StatusOnline, lang);
 
                 // Header and Badge
                 if (_sectionTitleText != null)
@@ -758,19 +758,19 @@ namespace Belriro.Common.Managers.Splash
                 }
 
                 // Dynamic callout header/title texts
-                if (_calloutHeader != null) _calloutHeader.text = SplashLocalization.GetText("CREATOR_DIRECTIVE", lang);
-                if (_thanksTitleText != null) _thanksTitleText.text = SplashLocalization.GetText("CREATOR_THANKS_TITLE", lang);
-                if (_thanksBodyText != null) _thanksBodyText.text = SplashLocalization.GetText("CREATOR_THANKS_BODY", lang);
+                if (_calloutHeader != null) _calloutHeader.text = SplashLocalization.GetText(SplashLocalization.CreatorDirective, lang);
+                if (_thanksTitleText != null) _thanksTitleText.text = SplashLocalization.GetText(SplashLocalization.CreatorThanksTitle, lang);
+                if (_thanksBodyText != null) _thanksBodyText.text = SplashLocalization.GetText(SplashLocalization.CreatorThanksBody, lang);
 
                 // Static buttons text labels refresh
-                SetButtonLabel(_btnDonate, SplashLocalization.GetText("BTN_FUEL_DEV", lang), null, null, hasIcon: true, height: 30f, horizontalPadding: 24f);
-                SetButtonLabel(_btnDossier, SplashLocalization.GetText("BTN_WEBSITE", lang), "[ > ", " ]", height: 30f, horizontalPadding: 24f);
-                SetButtonLabel(_btnDiscord, SplashLocalization.GetText("BTN_DISCORD", lang), null, null, hasIcon: true, height: 30f, horizontalPadding: 24f);
+                SetButtonLabel(_btnDonate, SplashLocalization.GetText(SplashLocalization.BtnFuelDev, lang), null, null, hasIcon: true, height: 30f, horizontalPadding: 24f);
+                SetButtonLabel(_btnDossier, SplashLocalization.GetText(SplashLocalization.BtnWebsite, lang), "[ > ", " ]", height: 30f, horizontalPadding: 24f);
+                SetButtonLabel(_btnDiscord, SplashLocalization.GetText(SplashLocalization.BtnDiscord, lang), null, null, hasIcon: true, height: 30f, horizontalPadding: 24f);
 
                 // Toggles labels and tooltips refresh
                 if (_toggleLabel != null)
                 {
-                    _toggleLabel.text = SplashLocalization.GetText("TOGGLE_STARTUP", lang);
+                    _toggleLabel.text = SplashLocalization.GetText(SplashLocalization.ToggleStartup, lang);
                     _toggleLabel.ForceMeshUpdate(false, false);
                     if (_showStartupToggle != null)
                     {
@@ -785,7 +785,7 @@ namespace Belriro.Common.Managers.Splash
                 }
                 if (_sendErrorsLabel != null)
                 {
-                    _sendErrorsLabel.text = SplashLocalization.GetText("TOGGLE_ERROR_REPORTS", lang);
+                    _sendErrorsLabel.text = SplashLocalization.GetText(SplashLocalization.ToggleErrorReports, lang);
                     _sendErrorsLabel.ForceMeshUpdate(false, false);
                     if (_sendErrorsToggle != null)
                     {
@@ -800,11 +800,11 @@ namespace Belriro.Common.Managers.Splash
                 }
                 if (_sendErrorsTooltip != null)
                 {
-                    _sendErrorsTooltip.TooltipText = SplashLocalization.GetText("TOOLTIP_ERROR_REPORTS", lang);
+                    _sendErrorsTooltip.TooltipText = SplashLocalization.GetText(SplashLocalization.TooltipErrorReports, lang);
                 }
                 if (_telemetryLabel != null)
                 {
-                    _telemetryLabel.text = SplashLocalization.GetText("TOGGLE_TELEMETRY", lang);
+                    _telemetryLabel.text = SplashLocalization.GetText(SplashLocalization.ToggleTelemetry, lang);
                     _telemetryLabel.ForceMeshUpdate(false, false);
                     if (_enableTelemetryToggle != null)
                     {
@@ -819,14 +819,14 @@ namespace Belriro.Common.Managers.Splash
                 }
                 if (_telemetryTooltip != null)
                 {
-                    _telemetryTooltip.TooltipText = SplashLocalization.GetText("TOOLTIP_TELEMETRY", lang);
+                    _telemetryTooltip.TooltipText = SplashLocalization.GetText(SplashLocalization.TooltipTelemetry, lang);
                 }
 
                 // Footer static links
-                string btnPrivLabelKey = _isPrivacyOverlayVisible ? "BTN_BACK_TO_MODS" : "BTN_PRIVACY_POLICY";
+                string btnPrivLabelKey = _isPrivacyOverlayVisible ? SplashLocalization.BtnBackToMods : SplashLocalization.BtnPrivacyPolicy;
                 string btnPrivPrefix = _isPrivacyOverlayVisible ? "[ < " : "[ ";
                 SetButtonLabel(_btnPrivacyPolicy, SplashLocalization.GetText(btnPrivLabelKey, lang), btnPrivPrefix, " ]", height: 22f, horizontalPadding: 12f);
-                SetButtonLabel(_btnOk, SplashLocalization.GetText("BTN_OK_PROCEED", lang), "[ ", " >_ ]", height: 30f, horizontalPadding: 24f);
+                SetButtonLabel(_btnOk, SplashLocalization.GetText(SplashLocalization.BtnOkProceed, lang), "[ ", " >_ ]", height: 30f, horizontalPadding: 24f);
 
                 // 2. Populate Mod Row Holders & Rows Cards
                 _modRowButtons.Clear();
@@ -886,7 +886,7 @@ namespace Belriro.Common.Managers.Splash
                 }
 
                 // Get the default missing-tagline string in the current language
-                string defaultMissingTagline = SplashLocalization.GetText("DEFAULT_TAGLINE", lang);
+                string defaultMissingTagline = SplashLocalization.GetText(SplashLocalization.DefaultTagline, lang);
 
                 for (int i = 0; i < _entries.Count; i++)
                 {
@@ -986,11 +986,11 @@ namespace Belriro.Common.Managers.Splash
 
                         // [ README ] / [ CHANGELOG ] buttons (Cyan edges, void fill, cyan text)
                         string rm = entry.ReadmeUrl;
-                        string readmeLabel = SplashLocalization.GetText("BTN_README", lang);
+                        string readmeLabel = SplashLocalization.GetText(SplashLocalization.BtnReadme, lang);
                         Button readmeBtn = CreateCyberOutlinedButton("BtnReadme", btnContainer.transform, readmeLabel, 10f, ModSplashManager.ColorIceBlueBright, ModSplashManager.ColorIceBlue, ModSplashManager.ColorVoidBlack, () => OpenUrl(rm), prefix: "[ ", suffix: " ]", height: 22f, horizontalPadding: 16f);
 
                         string cl = entry.ChangelogUrl;
-                        string changelogLabel = SplashLocalization.GetText("BTN_CHANGELOG", lang);
+                        string changelogLabel = SplashLocalization.GetText(SplashLocalization.BtnChangelog, lang);
                         Button changelogBtn = CreateCyberOutlinedButton("BtnChangelog", btnContainer.transform, changelogLabel, 10f, ModSplashManager.ColorIceBlueBright, ModSplashManager.ColorIceBlue, ModSplashManager.ColorVoidBlack, () => OpenUrl(cl), prefix: "[ ", suffix: " ]", height: 22f, horizontalPadding: 16f);
 
                         _modRowButtons.Add((readmeBtn, changelogBtn));
@@ -1323,8 +1323,8 @@ namespace Belriro.Common.Managers.Splash
 
             // Update dynamic texts accordingly
             string lang = SplashLocalization.GetCurrentLanguage();
-            SetButtonLabel(_btnPrivacyPolicy, SplashLocalization.GetText("BTN_BACK_TO_MODS", lang), "[ < ", " ]", height: 22f, horizontalPadding: 12f);
-            string sysNodeText = SplashLocalization.GetText("HEADER_SYS_NODE", lang);
+            SetButtonLabel(_btnPrivacyPolicy, SplashLocalization.GetText(SplashLocalization.BtnBackToMods, lang), "[ < ", " ]", height: 22f, horizontalPadding: 12f);
+            string sysNodeText = SplashLocalization.GetText(SplashLocalization.HeaderSysNode, lang);
             if (_sectionTitleText != null)
             {
                 _sectionTitleText.text = $"<color=#00f59b>//</color> <color=#ffffff><b>{sysNodeText}</b></color> <color=#64f0fc>[ modsite.example/privacy-policy ]</color>  <color=#48607a>|</color>  <color=#ffffff><b>DOC:</b></color> <color=#64f0fc>[ PRIVACY ]</color>";
@@ -1359,15 +1359,15 @@ namespace Belriro.Common.Managers.Splash
             _gamepadController?.OnPrivacyOverlayToggled(false);
 
             string lang = SplashLocalization.GetCurrentLanguage();
-            SetButtonLabel(_btnPrivacyPolicy, SplashLocalization.GetText("BTN_PRIVACY_POLICY", lang), "[ ", " ]", height: 22f, horizontalPadding: 12f);
+            SetButtonLabel(_btnPrivacyPolicy, SplashLocalization.GetText(SplashLocalization.BtnPrivacyPolicy, lang), "[ ", " ]", height: 22f, horizontalPadding: 12f);
             var sl = ModSplashManager.GetSharedEntries();
             int actualCount;
             lock (sl) { actualCount = sl.Count; }
             if (actualCount == 0 && _entries != null) actualCount = _entries.Count;
-            string sysNodeText = SplashLocalization.GetText("HEADER_SYS_NODE", lang);
-            string modsLoadedText = SplashLocalization.GetText("HEADER_MODS_LOADED", lang);
-            string statusText = SplashLocalization.GetText("HEADER_STATUS", lang);
-            string onlineText = SplashLocalization.GetText("STATUS_ONLINE", lang);
+            string sysNodeText = SplashLocalization.GetText(SplashLocalization.HeaderSysNode, lang);
+            string modsLoadedText = SplashLocalization.GetText(SplashLocalization.HeaderModsLoaded, lang);
+            string statusText = SplashLocalization.GetText(SplashLocalization.HeaderStatus, lang);
+            string onlineText = SplashLocalization.GetText(SplashLocalization.StatusOnline, lang);
             if (_sectionTitleText != null)
             {
                 _sectionTitleText.text = $"<color=#00f59b>//</color> <color=#ffffff><b>{sysNodeText}</b></color> <color=#64f0fc>[ modsite.example ]</color>  <color=#48607a>|</color>  <color=#ffffff><b>{modsLoadedText}</b></color> <color=#64f0fc>[ {actualCount:D2} ]</color>";
@@ -1387,7 +1387,7 @@ namespace Belriro.Common.Managers.Splash
             }
 
             string lang = SplashLocalization.GetCurrentLanguage();
-            var loadingText = SplashLocalization.GetText("PRIVACY_LOADING", lang);
+            var loadingText = SplashLocalization.GetText(SplashLocalization.PrivacyLoading, lang);
             SetPrivacyPolicyContent($"<color=#7b9ab9>// CONNECTING TO modsite.example/privacy-policy...</color>\n<color=#64f0fc><b>{loadingText}</b></color>");
 
             string url = "https://raw.githubusercontent.com/example-dev/example-dev.github.io/main/privacy-policy.md";
