@@ -164,7 +164,7 @@ namespace Belriro.Common.Managers.Splash
             if (modal == null) return;
             _activeModal = null;
 
-            if (modal.HasToggleChanged) modal.ApplyStartupConfig(modal.IsStartupChecked);
+            if (modal.HasStartupChanged) modal.ApplyStartupConfig(modal.IsStartupChecked);
             if (modal.HasErrorsChanged) modal.ApplyErrorsConfig(modal.IsErrorsChecked);
             if (modal.HasTelemetryChanged) modal.ApplyTelemetryConfig(modal.IsTelemetryChecked);
             modal.TriggerOnClose();

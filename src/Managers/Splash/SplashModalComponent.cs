@@ -121,7 +121,7 @@ namespace Belriro.Common.Managers.Splash
 
         // Shared Toggles
         private Toggle _showStartupToggle;
-        private TextMeshProUGUI _toggleLabel;
+        private TextMeshProUGUI _startupLabel;
         private Toggle _sendErrorsToggle;
         private TextMeshProUGUI _sendErrorsLabel;
         private CyberTooltipTrigger _sendErrorsTooltip;
@@ -187,8 +187,8 @@ namespace Belriro.Common.Managers.Splash
             "* **GitHub**: [https://github.com/example-dev](https://github.com/example-dev)";
 
         public bool IsStartupChecked => _showStartupToggle != null && _showStartupToggle.isOn;
-        private bool _hasToggleChanged;
-        public bool HasToggleChanged => _hasToggleChanged;
+        private bool _hasStartupChanged;
+        public bool HasStartupChanged => _hasStartupChanged;
 
         public bool IsErrorsChecked => _sendErrorsToggle != null ? _sendErrorsToggle.isOn : TelemetryManager.IsErrorReportingEnabled;
         private bool _hasErrorsChanged;
@@ -637,14 +637,14 @@ namespace Belriro.Common.Managers.Splash
             togFooterCsf.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
             // 1. Startup Toggle
-            var (toggle, label, toggleGo, toggleLayout, startupCheckmark) = CreateCheckboxToggle("StartupToggle", togglesFooterRT.transform, "Show on Game Startup", 11.5f, defaultOn: true);
-            _showStartupToggle = toggle;
-            _toggleLabel = label;
+            var (startupToggle, startupLabel, _, _, startupCheckmark) = CreateCheckboxToggle("StartupToggle", togglesFooterRT.transform, "Show on Game Startup", 11.5f, defaultOn: true);
+            _showStartupToggle = startupToggle;
+            _startupLabel = startupLabel;
             _startupCheckmark = startupCheckmark;
-            _showStartupToggle.onValueChanged.AddListener(OnToggleChanged);
+            _showStartupToggle.onValueChanged.AddListener(OnStartupToggleChanged);
 
             // 2. Send Error Reports Toggle
-            var (sendErrorsToggle, sendErrorsLabel, sendErrorsChkbox, sendErrorsChkboxLayout, sendErrorsCheckmark) = CreateCheckboxToggle("ErrorReportsToggle", togglesFooterRT.transform, "Send Error Reports", 11.5f, defaultOn: true);
+            var (sendErrorsToggle, sendErrorsLabel, sendErrorsChkbox, _, sendErrorsCheckmark) = CreateCheckboxToggle("ErrorReportsToggle", togglesFooterRT.transform, "Send Error Reports", 11.5f, defaultOn: true);
             _sendErrorsToggle = sendErrorsToggle;
             _sendErrorsLabel = sendErrorsLabel;
             _sendErrorsCheckmark = sendErrorsCheckmark;
@@ -653,7 +653,7 @@ namespace Belriro.Common.Managers.Splash
             _sendErrorsToggle.onValueChanged.AddListener(OnErrorsToggleChanged);
 
             // 3. Telemetry Toggle
-            var (telemetryToggle, telemetryLabel, telemetryChkbox, telemetryChkboxLayout, telemetryCheckmark) = CreateCheckboxToggle("TelemetryToggle", togglesFooterRT.transform, "Enable Telemetry", 11.5f, defaultOn: false);
+            var (telemetryToggle, telemetryLabel, telemetryChkbox, _, telemetryCheckmark) = CreateCheckboxToggle("TelemetryToggle", togglesFooterRT.transform, "Enable Telemetry", 11.5f, defaultOn: false);
             _enableTelemetryToggle = telemetryToggle;
             _telemetryLabel = telemetryLabel;
             _telemetryCheckmark = telemetryCheckmark;
@@ -692,9 +692,9 @@ namespace Belriro.Common.Managers.Splash
             _gamepadController.Initialize();
         }
 
-        private void OnToggleChanged(bool isOn)
+        private void OnStartupToggleChanged(bool isOn)
         {
-            _hasToggleChanged = true;
+            _hasStartupChanged = true;
             if (_startupCheckmark != null)
             {
                 _startupCheckmark.gameObject.SetActive(isOn);
@@ -768,16 +768,16 @@ namespace Belriro.Common.Managers.Splash
                 SetButtonLabel(_btnDiscord, SplashLocalization.GetText(SplashLocalization.BtnDiscord, lang), null, null, hasIcon: true, height: 30f, horizontalPadding: 24f);
 
                 // Toggles labels and tooltips refresh
-                if (_toggleLabel != null)
+                if (_startupLabel != null)
                 {
-                    _toggleLabel.text = SplashLocalization.GetText(SplashLocalization.ToggleStartup, lang);
-                    _toggleLabel.ForceMeshUpdate(false, false);
+                    _startupLabel.text = SplashLocalization.GetText(SplashLocalization.ToggleStartup, lang);
+                    _startupLabel.ForceMeshUpdate(false, false);
                     if (_showStartupToggle != null)
                     {
                         LayoutElement lE = _showStartupToggle.GetComponent<LayoutElement>();
                         if (lE != null)
                         {
-                            float reqW = 26f + _toggleLabel.preferredWidth + 6f;
+                            float reqW = 26f + _startupLabel.preferredWidth + 6f;
                             lE.minWidth = reqW;
                             lE.preferredWidth = reqW;
                         }
@@ -1016,9 +1016,9 @@ namespace Belriro.Common.Managers.Splash
                         modGetStartup = true;
                     }
                     _showStartupToggle.isOn = modGetStartup;
-                    _hasToggleChanged = false;
+                    _hasStartupChanged = false;
                     if (_startupCheckmark != null) _startupCheckmark.gameObject.SetActive(modGetStartup);
-                    _showStartupToggle.onValueChanged.AddListener(OnToggleChanged);
+                    _showStartupToggle.onValueChanged.AddListener(OnStartupToggleChanged);
                 }
 
                 // 4. Initialize Error Reports and Telemetry toggles
@@ -1251,9 +1251,9 @@ namespace Belriro.Common.Managers.Splash
                         if (shell != null) return;
                     }
                 }
-                catch (Exception sh_ex)
+                catch (Exception shellEx)
                 {
-                    ModSplashManager.Logger.LogWarning($"Linux sh runner failed: {sh_ex.Message}");
+                    ModSplashManager.Logger.LogWarning($"Linux sh runner failed: {shellEx.Message}");
                 }
             }
 
@@ -1262,18 +1262,18 @@ namespace Belriro.Common.Managers.Splash
                 Application.OpenURL(url);
                 return;
             }
-            catch (Exception uty_ex)
+            catch (Exception openUrlEx)
             {
-                ModSplashManager.Logger.LogWarning($"Application.OpenURL failed: {uty_ex.Message}");
+                ModSplashManager.Logger.LogWarning($"Application.OpenURL failed: {openUrlEx.Message}");
             }
 
             try
             {
                 Process.Start(new ProcessStartInfo() { FileName = url, UseShellExecute = true })?.Dispose();
             }
-            catch (Exception gen_ex)
+            catch (Exception startEx)
             {
-                ModSplashManager.Logger.LogWarning($"Generic process start error for '{url}': {gen_ex.Message}");
+                ModSplashManager.Logger.LogWarning($"Generic process start error for '{url}': {startEx.Message}");
             }
         }
 
@@ -1304,7 +1304,7 @@ namespace Belriro.Common.Managers.Splash
 
             if (_privacyOverlayContainer != null && _privacyOverlayContainerRT != null)
             {
-                // Stretch privacy container to fill all space between the new towers
+                // Stretch privacy container to fill all space between the header and the footer
                 float fitContainerH = Mathf.Max(_lastTotalEnvHeight - 38f - 88f, 200f);
                 _privacyOverlayContainerRT.sizeDelta = new Vector2(-44f, fitContainerH);
                 _privacyOverlayContainer.SetActive(true);
@@ -1713,14 +1713,14 @@ namespace Belriro.Common.Managers.Splash
                 iconLayout.preferredHeight = isize.y;
 
                 // Right label text + right bracket
-                var label_rt = CreateText("Label", contentRow.transform, label + " ]", fontSize, textColor, TextAlignmentOptions.MidlineLeft, false);
-                LayoutElement labelLayout = label_rt.gameObject.AddComponent<LayoutElement>();
+                var labelText = CreateText("Label", contentRow.transform, label + " ]", fontSize, textColor, TextAlignmentOptions.MidlineLeft, false);
+                LayoutElement labelLayout = labelText.gameObject.AddComponent<LayoutElement>();
                 // Measure exact combined text width so the bracket does NOT get clipped!
                 float textW = ((label?.Length ?? 0) + 2) * fontSize * 0.6f;
                 try
                 {
-                    label_rt.ForceMeshUpdate();
-                    textW = Mathf.Max(label_rt.preferredWidth, ((label?.Length ?? 0) + 2) * fontSize * 0.4f);
+                    labelText.ForceMeshUpdate();
+                    textW = Mathf.Max(labelText.preferredWidth, ((label?.Length ?? 0) + 2) * fontSize * 0.4f);
                 }
                 catch { }
                 labelLayout.preferredWidth = textW;
