@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using Valheim.SettingsGui;
-using static Belriro.Common.Managers.Splash.ModSplashManager;
 
 namespace Belriro.Common.Managers.Splash
 {
@@ -146,7 +145,7 @@ namespace Belriro.Common.Managers.Splash
             {
                 if (_modal.IsPrivacyOverlayVisible)
                 {
-                    _modal.HidePrivacyOverlayInternal();
+                    _modal.HidePrivacyOverlay();
                     return;
                 }
 
@@ -581,8 +580,8 @@ namespace Belriro.Common.Managers.Splash
             bool dpLeft = ZInput.GetButton("JoyDPadLeft");
             bool dpRight = ZInput.GetButton("JoyDPadRight");
 
-            float legacyStickX = ZInput.GetJoyLeftStickX();
-            float legacyStickY = ZInput.GetJoyLeftStickY();
+            float stickX = ZInput.GetJoyLeftStickX();
+            float stickY = ZInput.GetJoyLeftStickY();
 
             if (Gamepad.current != null)
             {
@@ -592,8 +591,8 @@ namespace Belriro.Common.Managers.Splash
                 dpRight = dpRight || Gamepad.current.dpad.right.isPressed;
 
                 Vector2 leftStick = Gamepad.current.leftStick.ReadValue();
-                if (Mathf.Abs(leftStick.x) > Mathf.Abs(legacyStickX)) legacyStickX = leftStick.x;
-                if (Mathf.Abs(leftStick.y) > Mathf.Abs(legacyStickY)) legacyStickY = -leftStick.y;
+                if (Mathf.Abs(leftStick.x) > Mathf.Abs(stickX)) stickX = leftStick.x;
+                if (Mathf.Abs(leftStick.y) > Mathf.Abs(stickY)) stickY = -leftStick.y;
             }
 
             int currentDir = 0;
@@ -603,12 +602,12 @@ namespace Belriro.Common.Managers.Splash
             else if (dpRight) currentDir = 4;
             else
             {
-                float absX = Mathf.Abs(legacyStickX);
-                float absY = Mathf.Abs(legacyStickY);
+                float absX = Mathf.Abs(stickX);
+                float absY = Mathf.Abs(stickY);
                 if (absX >= StickDeadzone || absY >= StickDeadzone)
                 {
-                    if (absY >= absX) currentDir = legacyStickY < -StickDeadzone ? 1 : 2;
-                    else currentDir = legacyStickX < -StickDeadzone ? 3 : 4;
+                    if (absY >= absX) currentDir = stickY < -StickDeadzone ? 1 : 2;
+                    else currentDir = stickX < -StickDeadzone ? 3 : 4;
                 }
             }
 

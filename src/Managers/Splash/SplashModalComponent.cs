@@ -215,11 +215,6 @@ namespace Belriro.Common.Managers.Splash
 
         public bool IsVisible => gameObject != null && gameObject.activeInHierarchy && _canvasGroup != null && _canvasGroup.alpha > 0f;
 
-        public void HidePrivacyOverlayInternal()
-        {
-            HidePrivacyOverlay();
-        }
-
         public void BuildEnvelope(Transform envelopeTransform)
         {
             _envelopeRT = envelopeTransform.GetComponent<RectTransform>();
