@@ -876,7 +876,7 @@ namespace Belriro.Common.Managers.Splash
                 // Also auto-resize privacy container vertical boundaries if overlay is visible
                 if (_isPrivacyOverlayVisible && _privacyOverlayContainerRT != null)
                 {
-                    float fitContainerH = Mathf.Max(totalEnvHeight - 38f - 88f, 200f);
+                    float fitContainerH = Mathf.Max(totalEnvHeight - headerHeight - 88f, 200f);
                     _privacyOverlayContainerRT.sizeDelta = new Vector2(-44f, fitContainerH);
                 }
 
@@ -894,8 +894,8 @@ namespace Belriro.Common.Managers.Splash
                         GameObject rowGo = new GameObject($"ModRow_{i}", typeof(RectTransform), typeof(Image), typeof(LayoutElement));
                         rowGo.transform.SetParent(_modListContent, false);
                         LayoutElement rowLayout = rowGo.GetComponent<LayoutElement>();
-                        rowLayout.preferredHeight = 38f;
-                        rowLayout.minHeight = 38f;
+                        rowLayout.preferredHeight = rowH;
+                        rowLayout.minHeight = rowH;
                         rowLayout.flexibleHeight = 0f; // Fixed height, does not stretch to 100%!
 
                         // Outer border

@@ -748,8 +748,8 @@ namespace Belriro.Common.Managers.Telemetry
             {
                 string modName = mod.TryGetValue("ModName", out string? m) ? m! : "Unknown";
                 string modVer = mod.TryGetValue("Version", out string? v) ? v! : "0.0.0";
-                string pId = mod.TryGetValue("PluginId", out string? pid) && !string.IsNullOrEmpty(pid) ? pid! : modName;
-                string reportedVersion = !string.IsNullOrEmpty(pId) ? pId + "-" + modVer : modVer;
+                string pluginId = mod.TryGetValue("PluginId", out string? pid) && !string.IsNullOrEmpty(pid) ? pid! : modName;
+                string reportedVersion = !string.IsNullOrEmpty(pluginId) ? pluginId + "-" + modVer : modVer;
 
                 var parameters = new Dictionary<string, object>
                 {
@@ -796,8 +796,8 @@ namespace Belriro.Common.Managers.Telemetry
             {
                 string modName = mod.TryGetValue("ModName", out string? m) ? m! : "Unknown";
                 string modVer = mod.TryGetValue("Version", out string? v) ? v! : "0.0.0";
-                string pId = mod.TryGetValue("PluginId", out string? pid) && !string.IsNullOrEmpty(pid) ? pid! : modName;
-                string reportedVersion = !string.IsNullOrEmpty(pId) ? pId + "-" + modVer : modVer;
+                string pluginId = mod.TryGetValue("PluginId", out string? pid) && !string.IsNullOrEmpty(pid) ? pid! : modName;
+                string reportedVersion = !string.IsNullOrEmpty(pluginId) ? pluginId + "-" + modVer : modVer;
 
                 var parameters = new Dictionary<string, object>
                 {
